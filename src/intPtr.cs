@@ -1,0 +1,5 @@
+namespace HrdLogCat
+{
+    class intPtr
+    {    }
+}
