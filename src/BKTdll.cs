@@ -199,3 +199,15 @@
         [DllImport("user32.dll")]
         public static extern int GetForegroundWindow();
     }       
+
+    class BKTdll73k
+    {
+        [DllImport("BktExtension73k.dll")]
+        public static extern bool ExtInit();
+        [DllImport("BktExtension73k.dll")]
+        public static extern void ExtSetFrequency(int fr);
+        [DllImport("BktExtension73k.dll")]
+        public static extern void ExtSetMode(int mode);
+        [DllImport("BktExtension73k.dll")]
+        public static extern void ExtSetHwnd(int h);
+    }
