@@ -109,10 +109,12 @@ namespace HrdLogCat.Tests
             using (var p = new Programma())
             {
                 Programma.ExtSetFrequency(3500000);
+                p.Rapporti(3);
                 Assert.DoesNotContain("Send: FREQ=3500000;", p.Log());
                 p.Connetti();
                 p.Chiudi();
                 Programma.ExtSetFrequency(3600000);
+                p.Rapporti(4);
                 Assert.DoesNotContain("Send: FREQ=3600000;", p.Log());
                 Assert.Null(p.Errore);
             }

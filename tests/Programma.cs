@@ -12,7 +12,7 @@ namespace HrdLogCat.Tests
 {
     // HrdLogCat started as Program.Main starts it (cat 706, on its own STA thread) over the radio
     // stand-in, and a logbook page that speaks to it on ws://127.0.0.1:8181.
-    class Programma : IDisposable
+    class Programma : IDisposable, IMessageFilter
     {
         public Form1 Form;
         public int Finestra;
@@ -20,6 +20,7 @@ namespace HrdLogCat.Tests
         public readonly Thread Thread;
         public ClientWebSocket Pagina;
         Task<string> inArrivo;
+        int rapporti;       // reports of the radio (WM_USER) taken by the form's message loop
 
         // the radio's own reports, made by the extension the form has loaded
         [DllImport("BktExtension.dll")]
@@ -35,6 +36,7 @@ namespace HrdLogCat.Tests
             Thread = new Thread(() =>
             {
                 Application.ThreadException += (s, e) => Errore = e.Exception;
+                Application.AddMessageFilter(this);
                 Form = new Form1();
                 Form.Inizializza("706");
                 Form.SettahWnd();
@@ -45,7 +47,20 @@ namespace HrdLogCat.Tests
             Thread.SetApartmentState(ApartmentState.STA);
             Thread.Start();
             pronto.Wait();
-            Log();      // the radio's first reports are handled before any page connects
+            Rapporti(2);    // the radio's first reports are handled before any page connects
+        }
+
+        public bool PreFilterMessage(ref Message m)
+        {
+            if (m.Msg == 0x784) Interlocked.Increment(ref rapporti);
+            return false;
+        }
+
+        // waits until the form has handled n reports of the radio in all
+        public void Rapporti(int n)
+        {
+            for (int i = 0; i < 100 && Volatile.Read(ref rapporti) < n; i++) Thread.Sleep(50);
+            Log();
         }
 
         public static Programma Connesso()
