@@ -56,10 +56,11 @@ namespace HrdLogCat.Tests
             return false;
         }
 
-        // waits until the form has handled n reports of the radio in all
+        // waits until the form has handled n reports of the radio in all (the filter counts a
+        // report before it is dispatched; Log() goes round the form's loop after that)
         public void Rapporti(int n)
         {
-            for (int i = 0; i < 100 && Volatile.Read(ref rapporti) < n; i++) Thread.Sleep(50);
+            Attendi(() => Volatile.Read(ref rapporti) >= n);
             Log();
         }
 
@@ -124,7 +125,12 @@ namespace HrdLogCat.Tests
 
         void Attendi(string riga)
         {
-            for (int i = 0; i < 100 && !Log().Contains(riga); i++) Thread.Sleep(50);
+            Attendi(() => Log().Contains(riga));
+        }
+
+        static void Attendi(Func<bool> fatto)
+        {
+            for (int i = 0; i < 100 && !fatto(); i++) Thread.Sleep(50);
         }
 
         public void Dispose()
