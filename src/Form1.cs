@@ -238,7 +238,8 @@ namespace HrdLogCat
                 if (j > i + 5)
                 {
                     sparam = Msg.Substring(i + 5, j - (i + 5));
-                    int nfreq = Convert.ToInt32(sparam);
+                    int nfreq;
+                    if (int.TryParse(sparam, out nfreq))
                     switch (Cat)
                     {
                         case 0:

@@ -73,7 +73,7 @@ namespace HrdLogCat.Tests
         }
 
         [Fact]
-        public void ModoIgnotoEFreqVuotaNonCambianoNullaNeInvianoNulla()
+        public void ModoIgnotoEFreqVuotaONonNumericaNonCambianoNullaNeInvianoNulla()
         {
             using (var p = Programma.Connesso())
             {
@@ -83,9 +83,11 @@ namespace HrdLogCat.Tests
                 Assert.Equal("MODE=CW;", p.Ricevi());
                 p.Invia("MODE=XYZ;");
                 p.Invia("FREQ=;");
+                p.Invia("FREQ=7.05;MODE=USB;");    // the mode is still set
+                Assert.Equal("MODE=USB;", p.Ricevi());
                 Programma.ExtSetHwnd(p.Finestra);   // the radio reports what it is set to
                 Assert.Equal("FREQ=7050000;", p.Ricevi());
-                Assert.Equal("MODE=CW;", p.Ricevi());
+                Assert.Equal("MODE=USB;", p.Ricevi());
                 Assert.Null(p.Errore);
             }
         }
