@@ -112,7 +112,7 @@ namespace HrdLogCat
                     bret = BKTdll73k.ExtInit();
                     break;
             }
-            if (!bret) this.Close();
+            if (!bret) { this.Close(); return; }
             bConnesso = false;
             initSock();
            

@@ -20,6 +20,7 @@ namespace HrdLogCat
             Application.SetCompatibleTextRenderingDefault(false);
             Form1 f=new Form1();            
             f.Inizializza(args[0].ToString());
+            if (f.IsDisposed) return;
             f.SettahWnd();
             Application.Run(f); 
         }
