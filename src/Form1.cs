@@ -175,11 +175,11 @@ namespace HrdLogCat
             {
                 writeLog("Started!");
                 this.socket = socket;
-                socket.OnOpen = () => { writeLog("Open!"); 
-                                     
+                socket.OnOpen = () => { bConnesso = true;
+                                      writeLog("Open!");
                                       };
-                socket.OnClose = () => { writeLog("Close!"); 
-                                     
+                socket.OnClose = () => { if (this.socket == socket) bConnesso = false;
+                                      writeLog("Close!");
                                       };
                 socket.OnMessage = message => { writeLog(message); 
                                                 
@@ -217,20 +217,7 @@ namespace HrdLogCat
             string sparam;
             String MessOri = msgori;
             String Msg = MessOri.ToUpper();
-            int i = Msg.IndexOf("OPEN!");
-            if (i > -1)
-            {
-                bConnesso = true;
-                return;
-            }
-            i = Msg.IndexOf("CLOSE!");
-            if (i> -1)
-            {
-                bConnesso = false;
-                return;
-            }
-           
-            i = Msg.IndexOf("FREQ=");
+            int i = Msg.IndexOf("FREQ=");
             int j = 0;
             if (i > -1)
             {

@@ -48,6 +48,11 @@ namespace HrdLogCat.Tests
                 Programma.ExtSetMode(1);
                 Assert.Equal("FREQ=14074000;", p.Ricevi());
                 Assert.Equal("MODE=LSB;", p.Ricevi());
+                var prima = p.Pagina;
+                p.Connetti();           // the page opened again in a second tab
+                p.Chiudi(prima);        // and the first tab closed
+                Programma.ExtSetFrequency(7074000);
+                Assert.Equal("FREQ=7074000;", p.Ricevi());
             }
         }
 

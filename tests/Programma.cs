@@ -73,15 +73,17 @@ namespace HrdLogCat.Tests
 
         public void Connetti()
         {
+            int n = Righe("Open!");
             Pagina = new ClientWebSocket();
             Pagina.ConnectAsync(new Uri("ws://127.0.0.1:8181"), CancellationToken.None).Wait();
-            Attendi("Open!");
+            Attendi(() => Righe("Open!") > n);
         }
 
-        public void Chiudi()
+        public void Chiudi(ClientWebSocket pagina = null)
         {
-            Pagina.CloseAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None).Wait();
-            Attendi("Close!");
+            int n = Righe("Close!");
+            (pagina ?? Pagina).CloseAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None).Wait();
+            Attendi(() => Righe("Close!") > n);
         }
 
         // sends a message and waits until the form has handled it
@@ -126,6 +128,11 @@ namespace HrdLogCat.Tests
         void Attendi(string riga)
         {
             Attendi(() => Log().Contains(riga));
+        }
+
+        int Righe(string riga)
+        {
+            return Log().Count(r => r == riga);
         }
 
         static void Attendi(Func<bool> fatto)
