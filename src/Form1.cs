@@ -91,8 +91,7 @@ namespace HrdLogCat
         // apertura della connessione
         public void Inizializza(string dll)
         {
-            int icat = Convert.ToInt16(dll);
-            Cat = icat;
+            Cat = Convert.ToInt16(dll);
             bool bret =false ;
             switch (Cat)
             {
@@ -215,8 +214,7 @@ namespace HrdLogCat
         private void ElaboraMessaggio(string msgori)
         {
             string sparam;
-            String MessOri = msgori;
-            String Msg = MessOri.ToUpper();
+            String Msg = msgori.ToUpper();
             int i = Msg.IndexOf("FREQ=");
             int j = 0;
             if (i > -1)
@@ -282,8 +280,7 @@ namespace HrdLogCat
 
         private int ConvertiModo(String modo)
         {
-            int j = Array.IndexOf(mode, modo); ;
-            return j+1;
+            return Array.IndexOf(mode, modo) + 1;
         }
 
         #endregion

@@ -19,7 +19,7 @@ namespace HrdLogCat
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Form1 f=new Form1();            
-            f.Inizializza(args[0].ToString());
+            f.Inizializza(args[0]);
             if (f.IsDisposed) return;
             f.SettahWnd();
             Application.Run(f); 
