@@ -285,7 +285,7 @@ namespace HrdLogCat
 
         #endregion
 
-        #region Settahmento window
+        #region Settaggio window
 
         public void SettahWnd()
             {
